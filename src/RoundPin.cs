@@ -10,6 +10,10 @@ namespace CYNOTEC.Controls.FendeLor
     {
         private const int PinSize = 12;
 
+        private static readonly Font NumberFont = new Font(FontFamily.GenericSansSerif, 7f, GraphicsUnit.Pixel);
+        private static readonly StringFormat NumberFormat =
+            new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
+
         private Rectangle _boundsRect = new Rectangle(0, 0, PinSize, PinSize);
 
         public RoundPin(int pinIndex)
@@ -29,6 +33,10 @@ namespace CYNOTEC.Controls.FendeLor
         public Color ActiveFontColor { get; set; } = Color.White;
         public Color InactiveFontColor { get; set; } = Color.Black;
 
+        /// <summary>The fill and number colours for the pin's state.</summary>
+        private Color StateColor => Value ? ActiveColor : InactiveColor;
+        private Color StateFontColor => Value ? ActiveFontColor : InactiveFontColor;
+
         public Rectangle BoundsRect
         {
             get { return _boundsRect; }
@@ -43,15 +51,13 @@ namespace CYNOTEC.Controls.FendeLor
 
         public void DrawPin(Graphics graphics)
         {
-            using (var brush = new SolidBrush(Value ? ActiveColor : InactiveColor))
+            using (var brush = new SolidBrush(StateColor))
             {
                 graphics.FillEllipse(brush, _boundsRect);
             }
-            using (var font = new Font(FontFamily.GenericSansSerif, 7f, GraphicsUnit.Pixel))
-            using (var brush = new SolidBrush(Value ? ActiveFontColor : InactiveFontColor))
-            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+            using (var brush = new SolidBrush(StateFontColor))
             {
-                graphics.DrawString(DisplayPinNr, font, brush, _boundsRect, format);
+                graphics.DrawString(DisplayPinNr, NumberFont, brush, _boundsRect, NumberFormat);
             }
         }
 
@@ -61,9 +67,9 @@ namespace CYNOTEC.Controls.FendeLor
 
         public void DrawPdfPin(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
         {
-            xGraphics.DrawEllipse(ToXBrush(Value ? ActiveColor : InactiveColor), rect);
-            xGraphics.DrawString(DisplayPinNr, new PdfCommon.XFont("Arial", 6), 
-                ToXBrush(Value ? ActiveFontColor : InactiveFontColor), rect, PdfCommon.XStringFormats.Center);
+            xGraphics.DrawEllipse(ToXBrush(StateColor), rect);
+            xGraphics.DrawString(DisplayPinNr, new PdfCommon.XFont("Arial", 6), ToXBrush(StateFontColor), rect,
+                PdfCommon.XStringFormats.Center);
         }
 
         /// <summary>
