@@ -1,5 +1,5 @@
 using System.Drawing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 
 namespace CYNOTEC.Controls.FendeLor
 {
@@ -106,37 +106,37 @@ namespace CYNOTEC.Controls.FendeLor
 
         #region "pdf printing"
 
-        public void DrawPdfConnectorPanel(PdfCommon.XGraphics xGraphics, ref PdfCommon.XRect connRect)
+        public void DrawPdfConnectorPanel(XGraphics xGraphics, ref XRect connRect)
         {
-            xGraphics.DrawRectangle(PdfCommon.XPens.DimGray, PdfCommon.XBrushes.Silver, connRect);
+            xGraphics.DrawRectangle(XPens.DimGray, XBrushes.Silver, connRect);
         }
 
         /// <summary>
         /// The designator above the panel, the connector name and the board name under it.
         /// </summary>
-        public void DrawPdfDescription(PdfCommon.XGraphics xGraphics, PdfCommon.XRect connRect)
+        public void DrawPdfDescription(XGraphics xGraphics, XRect connRect)
         {
-            var font = new PdfCommon.XFont("Arial", 8);
-            var lineRect = new PdfCommon.XRect(connRect.X, connRect.Y - 14, connRect.Width, 12);
-            xGraphics.DrawString(Designator, new PdfCommon.XFont("Arial", 10, PdfCommon.XFontStyleEx.Bold),
-                PdfCommon.XBrushes.Black, lineRect, PdfCommon.XStringFormats.Center);
+            var font = new XFont("Arial", 8);
+            var lineRect = new XRect(connRect.X, connRect.Y - 14, connRect.Width, 12);
+            xGraphics.DrawString(Designator, new XFont("Arial", 10, XFontStyleEx.Bold),
+                XBrushes.Black, lineRect, XStringFormats.Center);
             lineRect.Y = connRect.Bottom + 4;
-            xGraphics.DrawString(ConnectorName, font, PdfCommon.XBrushes.Black, lineRect, PdfCommon.XStringFormats.Center);
+            xGraphics.DrawString(ConnectorName, font, XBrushes.Black, lineRect, XStringFormats.Center);
             lineRect.Y += 12;
-            xGraphics.DrawString(BoardName, font, PdfCommon.XBrushes.Black, lineRect, PdfCommon.XStringFormats.Center);
+            xGraphics.DrawString(BoardName, font, XBrushes.Black, lineRect, XStringFormats.Center);
         }
 
         /// <summary>
         /// The remark lines, left-aligned, with the last one at the bottom of rect.
         /// </summary>
-        public void DrawPdfRemarks(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        public void DrawPdfRemarks(XGraphics xGraphics, XRect rect)
         {
             const double lineHeight = 12;
-            var font = new PdfCommon.XFont("Arial", 9);
-            var lineRect = new PdfCommon.XRect(rect.X, rect.Bottom - Remarks.Length * lineHeight, rect.Width, lineHeight);
+            var font = new XFont("Arial", 9);
+            var lineRect = new XRect(rect.X, rect.Bottom - Remarks.Length * lineHeight, rect.Width, lineHeight);
             foreach (string remark in Remarks)
             {
-                xGraphics.DrawString(remark, font, PdfCommon.XBrushes.Black, lineRect, PdfCommon.XStringFormats.CenterLeft);
+                xGraphics.DrawString(remark, font, XBrushes.Black, lineRect, XStringFormats.CenterLeft);
                 lineRect.Y += lineHeight;
             }
         }

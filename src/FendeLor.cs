@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 using Microsoft.VisualStudio.Shell;
 
 namespace CYNOTEC.Controls.FendeLor
@@ -249,18 +249,18 @@ namespace CYNOTEC.Controls.FendeLor
 
         #region "pdf printing"
 
-        public void DrawPdfConnector(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        public void DrawPdfConnector(XGraphics xGraphics, XRect rect)
         {
             // The PDF layout uses a fixed 100x400 panel, centred horizontally and 20 units below
             // the top of the target rect, whatever the page size.
-            PdfCommon.XRect connRect = new PdfCommon.XRect {Width = 100, Height = 400};
+            XRect connRect = new XRect {Width = 100, Height = 400};
             connRect.X = rect.Left+(rect.Width - connRect.Width) / 2;
             connRect.Y = rect.Top + 20;
 
             DrawPdfConnectorPanel(xGraphics, connRect);
             DrawPdfScrews(xGraphics, connRect);
             
-            PdfCommon.XRect pinArea = new PdfCommon.XRect(connRect.Location, connRect.Size);
+            XRect pinArea = new XRect(connRect.Location, connRect.Size);
             // Leaves a 60x300 pin area. With 15 unit pins the horizontal gap is (60 - 30) / 3 =
             // 10, and the vertical gap is (300 - 6 - 13 * 15) / 14 ≈ 7.07.
             pinArea.Inflate(-20, -50);
@@ -272,37 +272,37 @@ namespace CYNOTEC.Controls.FendeLor
             DrawPdfRemarks(xGraphics, rect);                      
         }
 
-        private void DrawPdfConnectorPanel(PdfCommon.XGraphics xGraphics, PdfCommon.XRect connRect)
+        private void DrawPdfConnectorPanel(XGraphics xGraphics, XRect connRect)
         {
             _connectorCommon.DrawPdfConnectorPanel(xGraphics, ref connRect);            
         }
 
-        private void DrawPdfDescription(PdfCommon.XGraphics xGraphics, PdfCommon.XRect connRect)
+        private void DrawPdfDescription(XGraphics xGraphics, XRect connRect)
         {
             _connectorCommon.DrawPdfDescription(xGraphics, connRect);
         }
 
-        private void DrawPdfRemarks(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        private void DrawPdfRemarks(XGraphics xGraphics, XRect rect)
         {
             _connectorCommon.DrawPdfRemarks(xGraphics, rect);
         }
 
-        private void DrawPdfConnectorBounds(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        private void DrawPdfConnectorBounds(XGraphics xGraphics, XRect rect)
         {
-            PdfCommon.XGraphicsPath gp = new PdfCommon.XGraphicsPath();
+            XGraphicsPath gp = new XGraphicsPath();
             gp.AddArc(rect.X, rect.Y + 15, _cornerRadius, _cornerRadius, 180, 75);
             gp.AddArc(rect.X + rect.Width - _cornerRadius, rect.Y, _cornerRadius, _cornerRadius, 255, 105);
             gp.AddArc(rect.X + rect.Width - _cornerRadius, rect.Y + rect.Height - _cornerRadius, _cornerRadius, _cornerRadius, 0, 105);
             gp.AddArc(rect.X, rect.Y + rect.Height - 15 - _cornerRadius, _cornerRadius, _cornerRadius, 105, 75);
             gp.CloseFigure();
-            xGraphics.DrawPath(PdfCommon.XPens.Blue, PdfCommon.XBrushes.MintCream, gp);
+            xGraphics.DrawPath(XPens.Blue, XBrushes.MintCream, gp);
         }
 
 
 
-        private void DrawPdfScrews(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        private void DrawPdfScrews(XGraphics xGraphics, XRect rect)
         {
-            PdfCommon.XRect screwRect=new PdfCommon.XRect {Width = 24, Height = 24};
+            XRect screwRect=new XRect {Width = 24, Height = 24};
             screwRect.X = rect.X + (rect.Width - 24) / 2;
             screwRect.Y = rect.Y + 15;
 
@@ -314,7 +314,7 @@ namespace CYNOTEC.Controls.FendeLor
             oScrew.DrawScrew();
         }
 
-        private void DrawPdfPins(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        private void DrawPdfPins(XGraphics xGraphics, XRect rect)
         {
             double pinSize = _pdfPinHeight;
             double pinAreaWidth = rect.Width;
@@ -330,7 +330,7 @@ namespace CYNOTEC.Controls.FendeLor
 
             // One rectangle is reused and only moved between pins. Its Y is set after each draw,
             // so the first pin is drawn at the starting position.
-            PdfCommon.XRect pinRect=new PdfCommon.XRect
+            XRect pinRect=new XRect
             {
                 X = pinPosX1,   
                 Y = pinPosY1,

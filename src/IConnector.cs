@@ -1,5 +1,5 @@
 using System.Drawing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 
 namespace CYNOTEC.Controls.FendeLor
 {
@@ -31,6 +31,6 @@ namespace CYNOTEC.Controls.FendeLor
     /// </summary>
     public interface IPdfConnector
     {
-        void DrawPdfConnector(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect);
+        void DrawPdfConnector(XGraphics xGraphics, XRect rect);
     }
 }

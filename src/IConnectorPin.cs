@@ -1,5 +1,5 @@
 using System.Drawing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 
 namespace CYNOTEC.Controls.FendeLor
 {
@@ -26,7 +26,7 @@ namespace CYNOTEC.Controls.FendeLor
 
         void SetLocation(int x, int y);
         void DrawPin(Graphics graphics);
-        void DrawPdfPin(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect);
-        void DrawPdfPinName(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect, int offset);
+        void DrawPdfPin(XGraphics xGraphics, XRect rect);
+        void DrawPdfPinName(XGraphics xGraphics, XRect rect, int offset);
     }
 }

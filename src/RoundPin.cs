@@ -1,5 +1,5 @@
 using System.Drawing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 
 namespace CYNOTEC.Controls.FendeLor
 {
@@ -65,33 +65,33 @@ namespace CYNOTEC.Controls.FendeLor
 
         #region "pdf printing"
 
-        public void DrawPdfPin(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        public void DrawPdfPin(XGraphics xGraphics, XRect rect)
         {
             xGraphics.DrawEllipse(ToXBrush(StateColor), rect);
-            xGraphics.DrawString(DisplayPinNr, new PdfCommon.XFont("Arial", 6), ToXBrush(StateFontColor), rect,
-                PdfCommon.XStringFormats.Center);
+            xGraphics.DrawString(DisplayPinNr, new XFont("Arial", 6), ToXBrush(StateFontColor), rect,
+                XStringFormats.Center);
         }
 
         /// <summary>
         /// Writes the name and, under it, the description beside the pin: a negative offset
         /// ends the text that far left of the pin, a positive one starts it that far right.
         /// </summary>
-        public void DrawPdfPinName(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect, int offset)
+        public void DrawPdfPinName(XGraphics xGraphics, XRect rect, int offset)
         {
             const double textWidth = 150;
             bool left = offset < 0;
-            var textRect = new PdfCommon.XRect(left ? rect.Left + offset - textWidth : rect.Right + offset,
+            var textRect = new XRect(left ? rect.Left + offset - textWidth : rect.Right + offset,
                 rect.Top, textWidth, rect.Height);
 
-            xGraphics.DrawString(PinName, new PdfCommon.XFont("Arial", 8), PdfCommon.XBrushes.Black, textRect,
-                left ? PdfCommon.XStringFormats.TopRight : PdfCommon.XStringFormats.TopLeft);
-            xGraphics.DrawString(PinDescription, new PdfCommon.XFont("Arial", 5), PdfCommon.XBrushes.DimGray, textRect,
-                left ? PdfCommon.XStringFormats.BottomRight : PdfCommon.XStringFormats.BottomLeft);
+            xGraphics.DrawString(PinName, new XFont("Arial", 8), XBrushes.Black, textRect,
+                left ? XStringFormats.TopRight : XStringFormats.TopLeft);
+            xGraphics.DrawString(PinDescription, new XFont("Arial", 5), XBrushes.DimGray, textRect,
+                left ? XStringFormats.BottomRight : XStringFormats.BottomLeft);
         }
 
-        private static PdfCommon.XSolidBrush ToXBrush(Color color)
+        private static XSolidBrush ToXBrush(Color color)
         {
-            return new PdfCommon.XSolidBrush(PdfCommon.XColor.FromArgb(color.A, color.R, color.G, color.B));
+            return new XSolidBrush(XColor.FromArgb(color.A, color.R, color.G, color.B));
         }
 
         #endregion

@@ -1,5 +1,5 @@
 using System.Drawing;
-using PdfCommon = PdfSharp.Drawing;
+using PdfSharp.Drawing;
 
 namespace CYNOTEC.Controls.FendeLor
 {
@@ -34,10 +34,10 @@ namespace CYNOTEC.Controls.FendeLor
     /// </summary>
     public class XScrew
     {
-        private readonly PdfCommon.XGraphics _xGraphics;
-        private readonly PdfCommon.XRect _rect;
+        private readonly XGraphics _xGraphics;
+        private readonly XRect _rect;
 
-        public XScrew(PdfCommon.XGraphics xGraphics, PdfCommon.XRect rect)
+        public XScrew(XGraphics xGraphics, XRect rect)
         {
             _xGraphics = xGraphics;
             _rect = rect;
@@ -46,8 +46,8 @@ namespace CYNOTEC.Controls.FendeLor
         public void DrawScrew()
         {
             double midY = _rect.Y + _rect.Height / 2;
-            _xGraphics.DrawEllipse(PdfCommon.XPens.DimGray, PdfCommon.XBrushes.Gainsboro, _rect);
-            _xGraphics.DrawLine(new PdfCommon.XPen(PdfCommon.XColors.DimGray, 3), _rect.Left + 3, midY, _rect.Right - 3, midY);
+            _xGraphics.DrawEllipse(XPens.DimGray, XBrushes.Gainsboro, _rect);
+            _xGraphics.DrawLine(new XPen(XColors.DimGray, 3), _rect.Left + 3, midY, _rect.Right - 3, midY);
         }
     }
 }
