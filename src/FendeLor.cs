@@ -140,9 +140,9 @@ namespace CYNOTEC.Controls.FendeLor
             int pinPosX1 = rect.Left + pinDistX;
             int pinPosX2 = rect.Right - pinDistX - pinSize;
             // Takes a 5 px margin at top and bottom and shares the rest among 14 gaps around the
-            // 13 pins of the longer column. The int cast rounds down, so leftover pixels collect
-            // at the bottom.
-            int pinDistY = (int) ((rect.Height - 10 - _pinNumRowMax * pinSize) / (double) (_pinNumRowMax + 1));
+            // 13 pins of the longer column. The integer division rounds down, so leftover pixels
+            // collect at the bottom.
+            int pinDistY = (rect.Height - 10 - _pinNumRowMax * pinSize) / (_pinNumRowMax + 1);
             int pinPosY= rect.Y+pinDistY+5;
             
             // Moves the shorter left column down by half a step, so its pins sit between the pins
@@ -212,12 +212,10 @@ namespace CYNOTEC.Controls.FendeLor
             screwRect.X = rect.X - 1 + (rect.Width - 24) / 2f;
             screwRect.Y = rect.Y + 8f;
 
-            var oScrew=new Screw(graphics, screwRect);
-            oScrew.DrawScrew();
+            new Screw(graphics, screwRect).DrawScrew();
 
             screwRect.Y = rect.Bottom - 8f - 24;
-            oScrew =new Screw(graphics, screwRect);
-            oScrew.DrawScrew();
+            new Screw(graphics, screwRect).DrawScrew();
         }
         
         private void DrawConnectorBounds(Graphics graphics, ref Rectangle rect)
@@ -306,25 +304,20 @@ namespace CYNOTEC.Controls.FendeLor
             screwRect.X = rect.X + (rect.Width - 24) / 2;
             screwRect.Y = rect.Y + 15;
 
-            var oScrew=new XScrew(xGraphics, screwRect);
-            oScrew.DrawScrew();
+            new XScrew(xGraphics, screwRect).DrawScrew();
 
             screwRect.Y = rect.Bottom - 15-24;
-            oScrew = new XScrew(xGraphics, screwRect);
-            oScrew.DrawScrew();
+            new XScrew(xGraphics, screwRect).DrawScrew();
         }
 
         private void DrawPdfPins(XGraphics xGraphics, XRect rect)
         {
             double pinSize = _pdfPinHeight;
-            double pinAreaWidth = rect.Width;
-            double pinAreaHeight = rect.Height;
-
-            double pinDistX = (pinAreaWidth - 2 * pinSize) / 3.0;
+            double pinDistX = (rect.Width - 2 * pinSize) / 3.0;
             double pinPosX1 = rect.Left + pinDistX;
             double pinPosX2 = rect.Right - pinDistX - pinSize;
 
-            double pinDistY = (pinAreaHeight - 6 - _pinNumRowMax * pinSize) / (_pinNumRowMax + 1);
+            double pinDistY = (rect.Height - 6 - _pinNumRowMax * pinSize) / (_pinNumRowMax + 1);
             double pinPosY = rect.Y + pinDistY + 3;
             double pinPosY1 = pinPosY + (pinDistY + pinSize) / 2;
 
